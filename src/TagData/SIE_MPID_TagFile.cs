@@ -64,7 +64,7 @@ namespace BradeVel.Drivers.SIE_MPID.TagData
 		}
 
 		/// <summary>Name of an area in the model's series and language; null if the series has no such area.</summary>
-		private static string AreaName(ushort Model, int Area)
+		internal static string AreaName(ushort Model, int Area)
 		{
 			bool s7_200 = (Model & (ushort)ModelMask.S7_200) != 0;
 			bool german = (Model & (ushort)ModelMask.Germany) != 0;
