@@ -58,7 +58,9 @@ namespace BradeVel.Drivers.SIE_MPID.Tests
 
 		private static string TextOf(Control control)
 		{
-			string text = string.Empty;
+			// Mono's message box draws its text itself and keeps it in a field.
+			var message = control.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
+			string text = message == null ? string.Empty : message.GetValue(control) + " ";
 			foreach (Control child in control.Controls)
 				text += child.Text + " " + TextOf(child);
 			return text;
