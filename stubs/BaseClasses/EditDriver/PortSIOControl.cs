@@ -25,7 +25,7 @@ namespace BradeVel.BaseClasses.EditDriver
 			AddRadio(panel1, "rdRS422_4", "RS422/485 (4 wire)", 0, 44, 200);
 			foreach (Control radio in panel1.Controls)
 				((RadioButton)radio).CheckedChanged += new EventHandler(SioTypeChanged);
-			_Row += 72;
+			_Row += 92;
 			AddLabel("lbSpeed", "Speed");
 			ComboBox cbSpeed = new ComboBox();
 			cbSpeed.Name = "cbSpeed";
@@ -33,10 +33,10 @@ namespace BradeVel.BaseClasses.EditDriver
 			cbSpeed.SetBounds(88, _Row - 3, 110, 21);
 			Controls.Add(cbSpeed);
 			_Row += 28;
-			AddRadioRow("lbLength", "Data length", "panel2", new string[] { "rdLength7", "7", "rdLength8", "8" });
+			AddRadioRow("lbLength", "Length", "panel2", new string[] { "rdLength7", "7", "rdLength8", "8" });
 			AddRadioRow("lbParity", "Parity", "panel3", new string[] { "rdParityNone", "None", "rdParityEven", "Even", "rdParityOdd", "Odd" });
-			AddRadioRow("lbStop", "Stop bit", "panel4", new string[] { "rdStop1", "1", "rdStop2", "2" });
-			AddRadioRow("lbFlow", "Flow control", "panel5", new string[] { "rdFlowNone", "None", "rdFlowXONXOFF", "XON/XOFF", "rdFlowEr", "ER" });
+			AddRadioRow("lbStop", "Stop", "panel4", new string[] { "rdStop1", "1", "rdStop2", "2" });
+			AddRadioRow("lbFlow", "Flow", "panel5", new string[] { "rdFlowNone", "None", "rdFlowXONXOFF", "XON/XOFF", "rdFlowEr", "ER" });
 			AddSpin("lbTimeout", "Timeout (s)", "udTimeout");
 			AddSpin("lbRetry", "Retry", "udRetry");
 			AddSpin("lbTxWait", "Tx wait (ms)", "udTxWait");
@@ -93,7 +93,8 @@ namespace BradeVel.BaseClasses.EditDriver
 			Label label = new Label();
 			label.Name = name;
 			label.Text = text;
-			label.SetBounds(8, _Row, 80, 18);
+			label.Location = new Point(8, _Row);
+			label.AutoSize = true;
 			Controls.Add(label);
 		}
 
@@ -118,11 +119,11 @@ namespace BradeVel.BaseClasses.EditDriver
 		private void AddRadioRow(string labelName, string title, string panelName, string[] radios)
 		{
 			AddLabel(labelName, title);
-			Panel panel = AddPanel(panelName, 88, _Row - 3, 147, 22);
+			Panel panel = AddPanel(panelName, 64, _Row - 3, 176, 22);
 			int x = 0;
 			for (int i = 0; i < radios.Length; i += 2)
 			{
-				int width = radios[i + 1].Length * 6 + 20;
+				int width = TextRenderer.MeasureText(radios[i + 1], Font).Width + 20;
 				AddRadio(panel, radios[i], radios[i + 1], x, 0, width);
 				x += width;
 			}
