@@ -8,7 +8,7 @@ runner="$(dotnet nuget locals global-packages --list | sed 's/^global-packages: 
 xvfb=""
 [ -n "${DISPLAY:-}" ] || xvfb="xvfb-run -a"
 status=0
-$xvfb mono "$runner" tests/bin/Debug/net48/SIE_MPID.Tests.dll -parallel none -xml tests/bin/results.xml "$@" || status=$?
+$xvfb mono "$runner" tests/bin/Debug/net48/SIE_MPID.Tests.dll -parallel none -noshadow -xml tests/bin/results.xml "$@" || status=$?
 total=$(grep -o 'total="[0-9]*"' tests/bin/results.xml | head -1 | tr -dc 0-9)
 failed=$(grep -o 'failed="[0-9]*"' tests/bin/results.xml | head -1 | tr -dc 0-9)
 echo "$((total - failed)) passed, $failed failed"

@@ -234,10 +234,62 @@ namespace BradeVel.Drivers.SIE_MPID.TagData
 			return TagStringToAddressInfo(Model, Info as string, out bytes, IsBitTag(Tag)) == 0 ? bytes : null;
 		}
 
-		// PLACEHOLDER (issue 5)
+		/// <summary>
+		/// Shows the import dialog; with OK its lists hold what was read from the source, and
+		/// they are added to this file. The log tells what was left out or kept; it is empty when
+		/// the dialog is cancelled.
+		/// </summary>
 		public ImportLog ImportViaTagImportDlg(ImportKind kind, System.Windows.Forms.Form owner, ArrayList DataTypeList, ArrayList TagList, ArrayList ScopeList, ArrayList AddrInfoList, OverWriteMode OverWrite)
 		{
-			throw new NotImplementedException();
+			ImportLog log = new ImportLog(ImportLog.WorkKind.Tag, Name);
+			using (Form.SIE_MPID_TagImportForm dialog = new Form.SIE_MPID_TagImportForm())
+			{
+				dialog.Initialize(this, DataTypeList, TagList, ScopeList, AddrInfoList);
+				if (dialog.ShowDialog(owner) != System.Windows.Forms.DialogResult.OK)
+					return log;
+				// The symbols that the analysis left out come first.
+				foreach (System.Windows.Forms.Control control in dialog.Controls)
+				{
+					Controls.SIE_MPID_TagImpotControl import = control as Controls.SIE_MPID_TagImpotControl;
+					if (import != null && import.Log != null)
+						log.AddLog(import.Log);
+				}
+			}
+			log.AddLog(AddAnalyzeData(DataTypeList, TagList, AddrInfoList, OverWrite));
+			return log;
+		}
+
+		/// <summary>
+		/// Adds an analysis (AnalyzeList.GetAnalyzeData) to this file: the data types that are not
+		/// here by name, and the tags with their address bytes (AddrInfoList[tag.Info1]). A tag whose
+		/// name is here already replaces that tag (OverWrite) or is left out with a log line (Keep).
+		/// </summary>
+		public ImportLog AddAnalyzeData(ArrayList DataTypeList, ArrayList TagList, ArrayList AddrInfoList, OverWriteMode OverWrite)
+		{
+			ImportLog log = new ImportLog(ImportLog.WorkKind.Tag, Name);
+			foreach (TagDataType type in DataTypeList)
+			{
+				if (DataTypes[type.Name] == null)
+					AddTagDataType(type, false);
+			}
+			foreach (TagInfo tag in TagList)
+			{
+				int same = FindTag(tag.Name);
+				TagInfo old = (same < 0) ? null : (TagInfo)Tags[same];
+				if (old != null && OverWrite == OverWriteMode.Keep)
+				{
+					log.AddLog(TagDef.GetString("MSG_ERROR_TAG_EXISTS") + " " + tag.Name);
+					continue;
+				}
+				// AddTag gives the tag its index in this file, so its bytes are taken first; a user
+				// type's number is its place in this file's data types.
+				byte[] bytes = (byte[])AddrInfoList[(int)tag.Info1];
+				tag.Type = GetDataTypeNo(tag.TypeName);
+				AddTag(tag, bytes, old);
+				if (old != null)
+					RemoveTagDataTypeIncludingFollowers(old.TypeName);
+			}
+			return log;
 		}
 	}
 }

@@ -148,11 +148,6 @@ namespace BradeVel.BaseClasses.EditDriver.TagData
 			_writer.WriteStartElement(Name);
 		}
 
-		public void WriteAttributeString(string Name, string Value)
-		{
-			_writer.WriteAttributeString(Name, Value);
-		}
-
 		public void WriteEndElement()
 		{
 			_writer.WriteEndElement();
