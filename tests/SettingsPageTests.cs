@@ -101,6 +101,7 @@ namespace BradeVel.Drivers.SIE_MPID.Tests
 			Hashtable settings = NewSettings(false);
 			settings["[node],model"] = "2";
 			settings["[node],targetnode"] = "9";
+			settings["[sio],retry"] = "7";
 			MachineSIOControl page = new MachineSIOControl();
 			page.DoDataExchange(false);
 			Assert.Equal("002", settings["[node],model"]);
@@ -116,6 +117,7 @@ namespace BradeVel.Drivers.SIE_MPID.Tests
 			page.bnDefault.PerformClick();
 			Assert.True(Find<RadioButton>(page, "rdS7_300").Checked);
 			Assert.Equal(2m, page.udTargetNode.Value);
+			Assert.Equal("7", settings["[sio],retry"]);	// the port page's settings stay
 		}
 	}
 }

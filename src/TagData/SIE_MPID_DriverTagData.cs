@@ -79,7 +79,7 @@ namespace BradeVel.Drivers.SIE_MPID.TagData
 			base.UpdateMaxSize();
 
 			// 新規ファイル分の空きサイズ（168）が足りない時にのみフラグを落とす
-			m_SuffcientRoomForNewFile = ((MaxSize - Size) >= (uint)168) ? true:false;
+			m_SuffcientRoomForNewFile = (Size <= MaxSize && (MaxSize - Size) >= (uint)168) ? true:false;
 		}
 
 	}

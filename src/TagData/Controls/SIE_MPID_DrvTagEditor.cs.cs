@@ -280,8 +280,9 @@ namespace BradeVel.Drivers.SIE_MPID.TagData.Controls {
                 }
             }
             if (num2 != 0) {
-                // If the base add failed, the type just registered for this tag is removed again.
-                this._TagFile.RemoveDataType(tagInfo.TypeName);
+                // If the base add failed, the type just registered for this tag is removed again,
+                // unless another tag uses it (text types of one length are shared).
+                ((SIE_MPID_TagFile)this._TagFile).RemoveTagDataTypeIncludingFollowers(tagInfo.TypeName);
             }
             return num2;
         }

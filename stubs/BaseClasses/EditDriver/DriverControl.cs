@@ -1,8 +1,9 @@
 /*
  * Stand-in of the editor's settings page base (not the real editor). A page moves values between
  * its controls and the node's settings table m_api with the DDX_* calls (bSave true: controls to
- * table). In summary mode (m_IsSummary) loading also collects title/text lines: for each exchanged
- * key that has a title in m_TitleTbl, and for what the page adds with AddSummary.
+ * table); SetDefaultValue puts back the defaults of the sections whose keys the page loads. In
+ * summary mode (m_IsSummary) loading also collects title/text lines: for each exchanged key that
+ * has a title in m_TitleTbl, and for what the page adds with AddSummary.
  */
 using System;
 using System.Collections;
@@ -36,6 +37,8 @@ namespace BradeVel.BaseClasses.EditDriver
 		public ArrayList Summary = new ArrayList();
 
 		public event EventHandler Closed;
+		/// <summary>Sections ("[sio]", "[node]") of the keys that the page loads.</summary>
+		private Hashtable _Sections = new Hashtable();
 
 		public DriverControl()
 		{
@@ -71,13 +74,16 @@ namespace BradeVel.BaseClasses.EditDriver
 			return 1;
 		}
 
-		/// <summary>Puts the driver's default settings into the table and reloads the page; 0 on success.</summary>
+		/// <summary>Puts the driver's defaults of the page's sections into the table and reloads the page; 0 on success.</summary>
 		public uint SetDefaultValue(bool bReload)
 		{
 			if (DriverProperty.Current == null || m_api == null)
 				return 1;
 			foreach (DictionaryEntry entry in DriverProperty.Current.GetDefaultSettings())
-				m_api[entry.Key] = entry.Value;
+			{
+				if (_Sections.Contains(Section((string)entry.Key)))
+					m_api[entry.Key] = entry.Value;
+			}
 			if (bReload)
 				DoDataExchange(false);
 			return 0;
@@ -102,6 +108,18 @@ namespace BradeVel.BaseClasses.EditDriver
 			return text == "1" || text == "true";
 		}
 
+		private static string Section(string key)
+		{
+			return key.Substring(0, Math.Max(0, key.IndexOf(',')));
+		}
+
+		/// <summary>The stored value of a key that the page loads.</summary>
+		private object Stored(string key)
+		{
+			_Sections[Section(key)] = true;
+			return m_api[key];
+		}
+
 		private void Summarize(string key, string text)
 		{
 			if (m_IsSummary && m_TitleTbl[key] != null)
@@ -118,7 +136,7 @@ namespace BradeVel.BaseClasses.EditDriver
 					m_api[strPropertyName] = strValue;
 				return;
 			}
-			object stored = m_api[strPropertyName];
+			object stored = Stored(strPropertyName);
 			if (stored != null && stored.ToString() == strValue)
 			{
 				radio.Checked = true;
@@ -140,7 +158,7 @@ namespace BradeVel.BaseClasses.EditDriver
 				m_api[strPropertyName] = (spin != null) ? spin.Value.ToString() : ctl.Text;
 				return;
 			}
-			object stored = m_api[strPropertyName];
+			object stored = Stored(strPropertyName);
 			string text = stored == null ? string.Empty : stored.ToString();
 			decimal value;
 			if (spin != null)
@@ -168,7 +186,7 @@ namespace BradeVel.BaseClasses.EditDriver
 				m_api[strPropertyName] = check.Checked ? "1" : "0";
 				return;
 			}
-			check.Checked = IsTrue(m_api[strPropertyName]);
+			check.Checked = IsTrue(Stored(strPropertyName));
 			Summarize(strPropertyName, check.Checked ? check.Text : "-");
 		}
 
@@ -182,7 +200,7 @@ namespace BradeVel.BaseClasses.EditDriver
 					m_api[strPropertyName] = Codes[combo.SelectedIndex];
 				return;
 			}
-			object stored = m_api[strPropertyName];
+			object stored = Stored(strPropertyName);
 			int index = stored == null ? -1 : Array.IndexOf(Codes, stored.ToString());
 			combo.SelectedIndex = index < combo.Items.Count ? index : -1;
 			Summarize(strPropertyName, combo.Text);

@@ -247,6 +247,8 @@ namespace BradeVel.BaseClasses.EditDriver
 
 		private void SelectedIndexChanged(object sender, EventArgs e)
 		{
+			if (_SelectedTagDataList.SelectedIndex >= 0)
+				_UseTagData.Checked = true;
 			if (_SelectedIndexChange != null)
 				_SelectedIndexChange(sender, e);
 		}
@@ -308,12 +310,26 @@ namespace BradeVel.BaseClasses.EditDriver
 			TagFile selected = UseTagData ? SelectedFile : null;
 			foreach (TagFile file in (ArrayList)_DrvTagData.TagFiles.Clone())
 			{
-				if (file == selected || (_UsingTagInfo != null && _UsingTagInfo.UsedModels.Contains(file.Model)))
+				if (file == selected || IsUsed(file))
 					continue;
 				_SelectedTagDataList.Items.RemoveAt(_DrvTagData.TagFiles.IndexOf(file));
 				_DrvTagData.RemoveTagFile(file);
 				TagDataChageStatus.AddRemovedData(file.Model);
 			}
+		}
+
+		/// <summary>Whether a screen uses a tag of the file; models compare as the tag data compares them
+		/// (a loaded file's model may have bits that InitTagFile set).</summary>
+		private bool IsUsed(TagFile file)
+		{
+			if (_UsingTagInfo == null)
+				return false;
+			foreach (ushort model in _UsingTagInfo.UsedModels)
+			{
+				if (_DrvTagData.IsSameModel(model, file.Model))
+					return true;
+			}
+			return false;
 		}
 
 		public void SaveTagFile()

@@ -1,7 +1,7 @@
 /*
  * Stand-in of the editor's tag data of one PLC node (not the real editor): the node's tag files,
- * kept as XML files in the driver's tag data folder (one subfolder per PLC code, a file per model),
- * and their size against the driver's limit.
+ * kept as XML files in the driver's tag data folder (one subfolder per PLC code, a file per model
+ * under the mask), and their size against the driver's limit.
  */
 using System.Collections;
 using System.IO;
@@ -86,7 +86,7 @@ namespace BradeVel.BaseClasses.EditDriver.PlcList
 
 		private string FilePath(ushort model)
 		{
-			return Path.Combine(Folder, string.Format("{0:X4}.xml", model));
+			return Path.Combine(Folder, string.Format("{0:X4}.xml", model & _ModelMasking));
 		}
 
 		/// <summary>Reads the node's tag files from the folder.</summary>

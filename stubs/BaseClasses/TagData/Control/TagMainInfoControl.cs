@@ -1,7 +1,8 @@
 /*
  * Stand-in of the editor's tag file content (not the real editor): the file's name and its tags,
  * with add, edit, delete, filter and import. The tag editor, the filter dialog and the import come
- * from the factories and the hook that a driver overrides.
+ * from the factories and the hook that a driver overrides. Tags change in the file at once; Discard
+ * puts back the content that Initialize found (the dialog's Cancel).
  */
 using System;
 using System.Collections;
@@ -22,6 +23,10 @@ namespace BradeVel.BaseClasses.EditDriver.TagData.Control
 		private Button[] _Buttons;
 		/// <summary>Names of the data types whose tags are shown; null shows all.</summary>
 		private ArrayList _ShownTypes;
+		/// <summary>The file's data types, tags and address bytes as Initialize found them.</summary>
+		private ArrayList _SavedTypes;
+		private ArrayList _SavedTags;
+		private ArrayList _SavedAddresses;
 
 		public TagMainInfoControl()
 		{
@@ -33,9 +38,9 @@ namespace BradeVel.BaseClasses.EditDriver.TagData.Control
 			_TagList.View = View.Details;
 			_TagList.FullRowSelect = true;
 			_TagList.HideSelection = false;
-			_TagList.Columns.Add("Tag", 110);
-			_TagList.Columns.Add("Data type", 90);
-			_TagList.Columns.Add("Address", 120);
+			_TagList.Columns.Add("Tag", 100);
+			_TagList.Columns.Add("Data type", 80);
+			_TagList.Columns.Add("Address", 140);
 			_TagList.Columns.Add("Comment", 100);
 			Controls.AddRange(new System.Windows.Forms.Control[] { title, _NameTxt, _TagList });
 			string[] texts = { "Add...", "Edit...", "Delete", "Filter...", "Import..." };
@@ -68,6 +73,9 @@ namespace BradeVel.BaseClasses.EditDriver.TagData.Control
 			_DrvTagData = tagData;
 			_TagFile = file;
 			_NameTxt.Text = file.Name;
+			_SavedTypes = new ArrayList(file.DataTypes);
+			_SavedTags = new ArrayList(file.Tags);
+			_SavedAddresses = new ArrayList(file.AddressInfo);
 			FillList();
 		}
 
@@ -75,6 +83,17 @@ namespace BradeVel.BaseClasses.EditDriver.TagData.Control
 		public void Apply()
 		{
 			_TagFile.Name = _NameTxt.Text;
+		}
+
+		/// <summary>Puts the file's data types, tags and address bytes back as Initialize found them.</summary>
+		public void Discard()
+		{
+			_TagFile.DataTypes.Clear();
+			_TagFile.DataTypes.AddRange(_SavedTypes);
+			_TagFile.Tags.Clear();
+			_TagFile.Tags.AddRange(_SavedTags);
+			_TagFile.AddressInfo.Clear();
+			_TagFile.AddressInfo.AddRange(_SavedAddresses);
 		}
 
 		protected virtual EditTagForm NewEditTagForm()

@@ -83,6 +83,14 @@ namespace BradeVel.BaseClasses.EditDriver.TagData.Form
 			_TagMainInfoControl.Apply();
 			return true;
 		}
+
+		/// <summary>Closed without OK: the file keeps the content it had.</summary>
+		protected override void OnFormClosed(FormClosedEventArgs e)
+		{
+			if (DialogResult != DialogResult.OK && _TagMainInfoControl != null)
+				_TagMainInfoControl.Discard();
+			base.OnFormClosed(e);
+		}
 	}
 
 	public class EditTagForm : TagDataDialog
