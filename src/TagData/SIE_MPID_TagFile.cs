@@ -54,11 +54,9 @@ namespace BradeVel.Drivers.SIE_MPID.TagData
 		/// <summary>Code of a base type name, or the base code of a user type in DataTypes; 0 if unknown.</summary>
 		public uint GetBaseTypeID(string TypeName, TagDataList DataTypes)
 		{
-			foreach (TagDataType.TypeID id in Enum.GetValues(typeof(TagDataType.TypeID)))
-			{
-				if (string.Compare(TagDataType.GetTypeName(id), TypeName, true) == 0)
-					return (uint)id;
-			}
+			uint id = GetDataTypeNo(TypeName);
+			if (IsBaseDataType(id))
+				return id;
 			TagDataType type = (DataTypes == null || TypeName == null) ? null : DataTypes[TypeName];
 			return type == null ? 0 : type.Type;
 		}
