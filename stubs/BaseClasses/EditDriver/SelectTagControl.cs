@@ -2,7 +2,8 @@
  * Stand-in of the editor's tag data selection (not the real editor): a group box with "use tag
  * data", the node's tag files, New and Edit. Initialize loads the node's tag files; Edit opens the
  * selected one in the dialog that NewTagMainInfoForm makes, a double-click shows its tags read-only
- * in the control that NewTagMainListContol makes. Changes are noted and written by SaveTagFile.
+ * in the control that NewTagMainListContol makes. Choosing a tag file uses it. Changes are noted
+ * and written by SaveTagFile.
  */
 using System;
 using System.Collections;
