@@ -42,6 +42,18 @@ namespace BradeVel.BaseClasses.EditDriver.TagData
 			return id.ToString();
 		}
 
+		/// <summary>Names of the base types that a tag can have as they are (not texts, structs, arrays).</summary>
+		public static ArrayList GetPlainTypeNames()
+		{
+			ArrayList names = new ArrayList();
+			foreach (TypeID id in Enum.GetValues(typeof(TypeID)))
+			{
+				if (id != TypeID.STRING && id != TypeID.STRUCT && id != TypeID.ARRAY)
+					names.Add(GetTypeName(id));
+			}
+			return names;
+		}
+
 		public static bool IsBaseType(uint id)
 		{
 			return Enum.IsDefined(typeof(TypeID), id);

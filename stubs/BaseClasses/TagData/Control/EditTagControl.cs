@@ -53,11 +53,7 @@ namespace BradeVel.BaseClasses.EditDriver.TagData.Control
 			_DrvAPIs = DrvAPIs;
 			_EditMode = EditMode;
 			_DataTypeList.Items.Clear();
-			foreach (TagDataType.TypeID id in System.Enum.GetValues(typeof(TagDataType.TypeID)))
-			{
-				if (id != TagDataType.TypeID.STRING && id != TagDataType.TypeID.STRUCT && id != TagDataType.TypeID.ARRAY)
-					_DataTypeList.Items.Add(TagDataType.GetTypeName(id));
-			}
+			_DataTypeList.Items.AddRange(TagDataType.GetPlainTypeNames().ToArray());
 			UpdateDataTypeList4UserDefined();
 			if (_EditMode && _OldTagInfo != null)
 			{

@@ -43,11 +43,8 @@ namespace BradeVel.BaseClasses.EditDriver.TagData.Control
 		{
 			_FilterDataTypeView.Nodes.Clear();
 			_HideFilterDataTypeView.Nodes.Clear();
-			foreach (TagDataType.TypeID id in Enum.GetValues(typeof(TagDataType.TypeID)))
-			{
-				if (id != TagDataType.TypeID.STRING && id != TagDataType.TypeID.STRUCT && id != TagDataType.TypeID.ARRAY)
-					AddNode(_FilterDataTypeView.Nodes, TagDataType.GetTypeName(id), TagDataType.GetTypeName(id), shownTypes);
-			}
+			foreach (string name in TagDataType.GetPlainTypeNames())
+				AddNode(_FilterDataTypeView.Nodes, name, name, shownTypes);
 			SortedList groups = new SortedList();
 			Hashtable typeNames = new Hashtable();
 			foreach (TagDataType type in file.DataTypes)
