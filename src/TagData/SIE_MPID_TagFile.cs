@@ -265,11 +265,9 @@ namespace BradeVel.Drivers.SIE_MPID.TagData
 		public ImportLog AddAnalyzeData(ArrayList DataTypeList, ArrayList TagList, ArrayList AddrInfoList, OverWriteMode OverWrite)
 		{
 			ImportLog log = new ImportLog(ImportLog.WorkKind.Tag, Name);
+			// A type of a name that is here already stays as it is.
 			foreach (TagDataType type in DataTypeList)
-			{
-				if (DataTypes[type.Name] == null)
-					AddTagDataType(type, false);
-			}
+				AddTagDataType(type, false);
 			foreach (TagInfo tag in TagList)
 			{
 				int same = FindTag(tag.Name);
