@@ -2,7 +2,7 @@
  * A short host that does the editor's part for the driver: it makes the driver's property class,
  * gives the pages the settings table (read from a key=value file named on the command line, else
  * the driver's defaults), shows the port page and the machine page in one window, and on OK saves
- * both pages and prints the table.
+ * both pages, prints the table and closes; Cancel closes without printing.
  */
 using System;
 using System.Collections;
@@ -38,6 +38,7 @@ namespace BradeVel.Drivers.SIE_MPID.Example
 			Button cancel = new Button();
 			cancel.Text = "Cancel";
 			cancel.DialogResult = DialogResult.Cancel;
+			cancel.Click += delegate { Close(); };
 			cancel.SetBounds(x - 87, 348, 75, 23);
 			Controls.Add(ok);
 			Controls.Add(cancel);
@@ -45,7 +46,7 @@ namespace BradeVel.Drivers.SIE_MPID.Example
 			ClientSize = new Size(x, 380);
 		}
 
-		/// <summary>Saves both pages (a page that refuses keeps the window open) and prints the table.</summary>
+		/// <summary>Saves both pages (a page that refuses keeps the window open), prints the table and closes the window.</summary>
 		private void OKClick(object sender, EventArgs e)
 		{
 			foreach (DriverControl page in _Pages)
@@ -60,6 +61,7 @@ namespace BradeVel.Drivers.SIE_MPID.Example
 			foreach (string key in keys)
 				Console.WriteLine("{0}={1}", key, _Property.Settings[key]);
 			DialogResult = DialogResult.OK;
+			Close();
 		}
 	}
 

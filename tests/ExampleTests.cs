@@ -1,6 +1,6 @@
 /*
  * The start: the example host makes the property class's pages from a settings file, and OK saves
- * both pages and prints the table.
+ * both pages, prints the table and closes the window.
  */
 using System;
 using System.IO;
@@ -32,6 +32,7 @@ namespace BradeVel.Drivers.SIE_MPID.Tests
 				try
 				{
 					FindButton(host, "OK").PerformClick();
+					Assert.False(host.Visible);
 				}
 				finally
 				{
