@@ -134,6 +134,14 @@ namespace BradeVel.Drivers.SIE_MPID.Tests
 			Assert.Equal("start button", ((TagInfo)back.Tags[0]).Comment);
 			TagInfo motor = (TagInfo)back.Tags[2];
 			Assert.Equal(new byte[] { 2, 0, 0x82, 0, 22, 0, 0, 0 }, (byte[])motor.MemberAddressInfo[1]);
+
+			// A file that names no Model is read in the notation of the importer's model.
+			path = Path.Combine(NewFolder(), "german.xml");
+			File.WriteAllText(path, "<GP-ProEx_TagData><TagFileInformation><Name>Press</Name><PLCType>s7-300/400</PLCType><DeviceNames>German</DeviceNames></TagFileInformation>"
+				+ "<Tags><Tag><Name>Door</Name><Type>BOOL</Type><Address>E00003.1</Address></Tag><Tag><Name>Valve</Name><Type>WORD</Type><Address>AW00008</Address></Tag></Tags></GP-ProEx_TagData>");
+			back = property.NewTagImport(0x11).Import(path);
+			Assert.Equal(0x11, back.Model);
+			Assert.Equal(new[] { "E00003.1", "AW00008" }, Array.ConvertAll(back.Tags.ToArray(), t => back.GetAddressText((TagInfo)t)));
 		}
 
 		[Fact]

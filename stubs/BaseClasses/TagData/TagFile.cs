@@ -237,7 +237,10 @@ namespace BradeVel.BaseClasses.EditDriver.TagData
 			}
 		}
 
-		/// <summary>Reads a file that Save wrote; a tag the driver can't read fails the load.</summary>
+		/// <summary>
+		/// Reads a file that Save wrote; a tag the driver can't read fails the load. A file without
+		/// Model keeps the file's model as it was.
+		/// </summary>
 		public void Load(string path)
 		{
 			XmlTagDataReader r = new XmlTagDataReader(path);
@@ -254,7 +257,8 @@ namespace BradeVel.BaseClasses.EditDriver.TagData
 					if (element == "TagFileInformation")
 					{
 						Name = XmlTagDataReader.GetValueFromElementData(elements["NAME"]);
-						Model = ushort.Parse(XmlTagDataReader.GetValueFromElementData(elements["MODEL"]));
+						if (elements.Contains("MODEL"))
+							Model = ushort.Parse(XmlTagDataReader.GetValueFromElementData(elements["MODEL"]));
 					}
 					else if (element == "DataType")
 						LoadDataType(elements);

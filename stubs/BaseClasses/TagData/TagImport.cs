@@ -29,12 +29,16 @@ namespace BradeVel.BaseClasses.EditDriver.TagData
 		{
 		}
 
-		/// <summary>Reads an XML tag data file into a new tag file; null when the driver refuses it.</summary>
+		/// <summary>
+		/// Reads an XML tag data file into a new tag file; null when the driver refuses it. A file
+		/// that names no Model is read under the model that InitTagFile gives.
+		/// </summary>
 		public TagFile Import(string path)
 		{
 			if (!CanAnalyze(path))
 				return null;
 			TagFile file = _DrvProp.NewDriverTagDataHelper().NewTagFileHelper();
+			InitTagFile(file);
 			file.Load(path);
 			InitTagFile(file);
 			return file;
