@@ -230,8 +230,14 @@ namespace BradeVel.Drivers.SIE_MPID.Tests
 			Assert.Equal(0, AGL_APIs.OpenProject(DataPath("step7.txt"), ref handle));
 			// Without a selected program the counting fails.
 			Assert.Equal(RETURN_CODE.ERROR, new S7Program(handle, file, null).Analyze());
-			// The project closed after the first symbol: the walk's next call fails.
+			// The walk of a data block takes the caller's filter.
 			Assert.Equal(0, AGL_APIs.SelectProgram(handle, "Line 2"));
+			AGL_APIs.DATA_DBSYM40 data = new AGL_APIs.DATA_DBSYM40();
+			string filter = "N*";
+			Assert.Equal(0, AGL_APIs.FindFirstDbSymbolEx(handle, 1, ref data, ref filter));
+			Assert.Equal("Name N*", data.Symbol + " " + filter);
+			AGL_APIs.FindCloseDbSymbol(handle);
+			// The project closed after the first symbol: the walk's next call fails.
 			S7Program program = new S7Program(handle, file, null);
 			program.CountChanged += (s, e) => AGL_APIs.CloseProject(handle);
 			Assert.Equal(RETURN_CODE.ERROR, program.Analyze());

@@ -404,9 +404,9 @@ namespace BradeVel.Drivers.SIE_MPID.TagData
 		{
 			int Status = 0;
 			try {
-				// After the first match, the filter string is read back from a 256-character
-				// buffer.
-				StringBuilder buff = new StringBuilder(256);
+				// The caller's filter goes to the library in a 256-character buffer, and is read
+				// back from it after the first match.
+				StringBuilder buff = new StringBuilder(Filter, 256);
 				Status = AGLSym_FindFirstDbSymbolEx(
 										ProjHandle, DBNo, ref Buff, buff);
 				Filter = buff.ToString();
@@ -606,11 +606,12 @@ namespace BradeVel.Drivers.SIE_MPID.TagData
 			// With several programs the user picks one in a dialog owned by the progress dialog's
 			// owner, a single program is taken without asking, and no programs yields CANCEL.
 			if (programs.Count > 1) {
-				SIE_MPID_SelectProgramForm Dialog = new SIE_MPID_SelectProgramForm((string[])programs.ToArray(typeof(string)));
-				if (Dialog.ShowDialog(_ProgressDlg.Owner) != DialogResult.OK) {
-					return RETURN_CODE.CANCEL;
+				using (SIE_MPID_SelectProgramForm Dialog = new SIE_MPID_SelectProgramForm((string[])programs.ToArray(typeof(string)))) {
+					if (Dialog.ShowDialog(_ProgressDlg.Owner) != DialogResult.OK) {
+						return RETURN_CODE.CANCEL;
+					}
+					SelectedProgram = Dialog.SelectedProgram;
 				}
-				SelectedProgram = Dialog.SelectedProgram;
 			} else if (programs.Count == 1) {
 				SelectedProgram = programs[0].ToString();
 			} else {
@@ -661,7 +662,9 @@ namespace BradeVel.Drivers.SIE_MPID.TagData
 				return Status;
 			}
 
-			AGL_APIs.SelectProgram(_ProjHandle, program);
+			if (AGL_APIs.SelectProgram(_ProjHandle, program) != RETURN_CODE.SUCCESS) {
+				return RETURN_CODE.ERROR;
+			}
 			// A new S7Program replaces any previous one, so AnalyzeList reflects only the latest
 			// run.
 			_S7Program = new S7Program(_ProjHandle, _TagFile, _Log);

@@ -41,8 +41,11 @@
  * Status codes: 0 success; 1 no more entries (a walk past its last entry, or a First call on
  * an empty list); -1 error (unknown handle, no program selected, unknown program, block or
  * symbol, unreadable or irregular file, a Next without a First, a NULL argument).
- * On a status other than 0 the output arguments are left as they were, except the filter that
- * AGLSym_FindFirstDbSymbolEx writes whenever the block exists. Not thread-safe.
+ * The walk of a block's symbols (AGLSym_FindFirstDbSymbolEx, ...NextDbSymbolEx) gives only the
+ * symbols whose name matches the caller's filter: '*' stands for any run of characters, case
+ * does not matter, and an empty filter is taken as "*" (all).
+ * On a status other than 0 the output arguments are left as they were, except an empty filter,
+ * which AGLSym_FindFirstDbSymbolEx turns into "*" whenever the block exists. Not thread-safe.
  */
 #include <ctype.h>
 #include <stdio.h>
@@ -85,6 +88,7 @@ typedef struct {
 	int it[KINDS];    /* next index of the walk over each kind, -1 while none is open */
 	int sel;          /* selected program, -1 before a selection */
 	int walk_db;      /* block of the DB symbol walk */
+	char filter[FILTER_LEN]; /* filter of the DB symbol walk */
 } Project;
 
 static Project projects[MAX_PROJECTS];
@@ -304,6 +308,14 @@ static int set_walk(Project *p, int kind, int it) {
 	return AGL_OK;
 }
 
+/* Whether name fits pattern, in which '*' stands for any run of characters; case-blind. */
+static int matches(const char *pattern, const char *name) {
+	if (*pattern == '*')
+		return matches(pattern + 1, name) || (*name != '\0' && matches(pattern, name + 1));
+	return toupper((unsigned char)*pattern) == toupper((unsigned char)*name)
+		&& (*name == '\0' || matches(pattern + 1, name + 1));
+}
+
 /* Moves the walk over a kind on to its next record owned by owner: AGL_OK with *d set,
  * AGL_END past the last one, AGL_ERROR while no walk is open. */
 static int step(Project *p, int kind, int owner, const DATA_DBSYM40 **d) {
@@ -455,17 +467,20 @@ int AGLSym_FindNextDbSymbolEx(int handle, DATA_DBSYM40 *buff) {
 	const DATA_DBSYM40 *d;
 	int rc;
 	if (!p || !buff) return AGL_ERROR;
-	if ((rc = step(p, DBSYMS, p->walk_db, &d)) == AGL_OK)
+	while ((rc = step(p, DBSYMS, p->walk_db, &d)) == AGL_OK && !matches(p->filter, d->Symbol))
+		;
+	if (rc == AGL_OK)
 		*buff = *d;
 	return rc;
 }
 
-/* Walks every symbol of block dbno; writes the filter in use, "*" (all), into filter. */
+/* Walks the symbols of block dbno that match filter; an empty filter becomes "*" (all). */
 int AGLSym_FindFirstDbSymbolEx(int handle, int dbno, DATA_DBSYM40 *buff, char *filter) {
 	Project *p = project(handle, 1);
 	int db;
 	if (!p || !buff || !filter || (db = find_block(p, p->sel, dbno)) < 0) return AGL_ERROR;
-	copy(filter, FILTER_LEN, "*");
+	if (*filter == '\0') copy(filter, FILTER_LEN, "*");
+	copy(p->filter, FILTER_LEN, filter);
 	p->walk_db = db;
 	p->it[DBSYMS] = 0;
 	return AGLSym_FindNextDbSymbolEx(handle, buff);
