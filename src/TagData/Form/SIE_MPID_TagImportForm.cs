@@ -73,7 +73,8 @@ namespace BradeVel.Drivers.SIE_MPID.TagData.Form
 			if ( System.Windows.Forms.DialogResult.OK == this.DialogResult )
 			{
 				// Closing with OK asks the control first; when CancelImport returns true the
-				// dialog stays open. Closing with any other result skips this check.
+				// dialog stays open. Closing with any other result skips this check and goes
+				// straight to the base form's closing handling.
 				if ( ((SIE_MPID_TagImpotControl)_tagImportControl).CancelImport() )
 				{
 					e.Cancel = true;
@@ -86,6 +87,7 @@ namespace BradeVel.Drivers.SIE_MPID.TagData.Form
 					return;
 				}
 			}
+			base.OnClosing(e);
 		}
 	}
 }
