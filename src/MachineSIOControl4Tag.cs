@@ -678,11 +678,11 @@ namespace BradeVel.Drivers.SIE_MPID
                 _SelectTagControl.RemoveUnuseTagData();
                 int ret = _SelectTagControl.GetChangeStatus();
                 // If the model is unchanged and the tag control reports a nonzero change status,
-                // that status integer is stored instead of the formatted model. Without tag data,
-                // the value written by UpdatePlcTypeLang is left as it is.
+                // the formatted model is stored again. Without tag data, the value written by
+                // UpdatePlcTypeLang is left as it is.
                 if (_InitModel == model && ret != 0)
                 {
-                    m_api[string.Format("[node],{0}", "model")] = ret;
+                    m_api[string.Format("[node],{0}", "model")] = string.Format("{0:000}", model);
                 }
                 else
                 {

@@ -262,6 +262,8 @@ namespace BradeVel.Drivers.SIE_MPID.TagData.Controls {
 
         protected override uint AddTag(TagData.TagInfo tagInfo, object addressInfo) {
             uint num = 0;
+            // Tells whether the text type below is registered by this add or was there already.
+            int typeCount = this._TagFile.DataTypes.Count;
             // A text tag needs its length-specific type registered first; if that fails, its error
             // code is returned and the base class never adds the tag.
             if (tagInfo.Type == 0x1b) {
@@ -279,9 +281,9 @@ namespace BradeVel.Drivers.SIE_MPID.TagData.Controls {
                     file.RemoveTagDataTypeIncludingFollowers(this._OldTagInfo.TypeName);
                 }
             }
-            if (num2 != 0) {
-                // If the base add failed, the type just registered for this tag is removed again,
-                // unless another tag uses it (text types of one length are shared).
+            if ((num2 != 0) && (typeCount < this._TagFile.DataTypes.Count)) {
+                // If the base add failed, the text type that this add registered is removed again;
+                // a type that was there before stays.
                 ((SIE_MPID_TagFile)this._TagFile).RemoveTagDataTypeIncludingFollowers(tagInfo.TypeName);
             }
             return num2;
