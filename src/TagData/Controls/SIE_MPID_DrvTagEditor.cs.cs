@@ -87,16 +87,10 @@ namespace BradeVel.Drivers.SIE_MPID.TagData.Controls {
             manager.ApplyResources(this._AddressTxt, "_AddressTxt");
             this._AddressTxt.Name = "_AddressTxt";
             manager.ApplyResources(this._StringLength, "_StringLength");
-            int[] bits = new int[4];
-            bits[0] = 0xfe;
-            this._StringLength.Maximum = new decimal(bits);
-            int[] numArray2 = new int[4];
-            numArray2[0] = 1;
-            this._StringLength.Minimum = new decimal(numArray2);
+            this._StringLength.Maximum = new decimal(new int[] { 254, 0, 0, 0 });
+            this._StringLength.Minimum = new decimal(new int[] { 1, 0, 0, 0 });
             this._StringLength.Name = "_StringLength";
-            int[] numArray3 = new int[4];
-            numArray3[0] = 0xfe;
-            this._StringLength.Value = new decimal(numArray3);
+            this._StringLength.Value = new decimal(new int[] { 254, 0, 0, 0 });
             this._StringLength.Enter += new EventHandler(this.StringLengthEnter);
             base.Controls.Add(this._StringLength);
             base.Controls.Add(this._AddressTxt);
@@ -131,7 +125,7 @@ namespace BradeVel.Drivers.SIE_MPID.TagData.Controls {
             // The string type's DataSize is length * 8 + 16 (see CreateStringDataType), so this
             // cap keeps it within the helper's limit: if the helper reports 2048, the maximum
             // becomes 254 and the largest DataSize is 254 * 8 + 16 = 2048.
-            this._StringLength.Maximum = (decimal)((this._TagFile.NewTagDataTypeHelper().GetMaxDataSize4String() / 8) - 2);
+            this._StringLength.Maximum = (this._TagFile.NewTagDataTypeHelper().GetMaxDataSize4String() / 8) - 2;
             this._StringLength.Value = this._StringLength.Maximum;
         }
 
@@ -141,17 +135,17 @@ namespace BradeVel.Drivers.SIE_MPID.TagData.Controls {
         /// </summary>
         protected override uint IsValidateAdditionalItem(TagData.TagInfo tagInfo, object addressInfo) {
             if (this._DevNameList.Text == "DB") {
-                uint num = 0;
+                uint dbNo = 0;
                 try {
                     // ToUInt16 throws on empty, non-numeric or out-of-range text, and the catch
                     // turns all of these into 0, which the range check below rejects; only 1 to
                     // 65535 passes.
-                    num = Convert.ToUInt16(this._DBNo.Text);
+                    dbNo = Convert.ToUInt16(this._DBNo.Text);
                 }
                 catch {
-                    num = 0;
+                    dbNo = 0;
                 }
-                if ((num < 1) || (0xffff < num)) {
+                if ((dbNo < 1) || (0xffff < dbNo)) {
                     this._DBNo.SelectAll();
                     this._DBNo.Focus();
                     return 10;
@@ -197,33 +191,33 @@ namespace BradeVel.Drivers.SIE_MPID.TagData.Controls {
                 // area code can be looked up in _DevTable.
                 this.DeviceNameInitialize(this._TagFile.Model, dataTypeGroup);
                 // Bytes 2 and 3 hold the area code low byte first, e.g. 0x80 and 0x00 give 0x80.
-                ushort num = (ushort)((buffer[3] << 8) + buffer[2]);
+                int area = (buffer[3] << 8) + buffer[2];
                 // Setting the area text raises DevNameListSelectedIndexChanged, which defaults or
                 // clears the block number box, so the block number must be filled in after this
                 // line.
-                this._DevNameList.Text = (string)this._DevTable[(int)num];
-                string str = string.Empty;
-                uint key = 0;
+                this._DevNameList.Text = (string)this._DevTable[area];
+                string address = string.Empty;
+                uint dbNo = 0;
                 SIE_MPID_TagFile file = (SIE_MPID_TagFile)this._TagFile;
-                bool forBit = file.GetBaseTypeID(this._OldTagInfo.TypeName, file.DataTypes) == 1;
-                if (file.TAGAddressInfoToString(this._TagFile.Model, buffer, out str, forBit) != 0) {
+                bool forBit = file.GetBaseTypeID(this._OldTagInfo.TypeName, file.DataTypes) == (uint)TagData.TagDataType.TypeID.BOOL;
+                if (file.TAGAddressInfoToString(this._TagFile.Model, buffer, out address, forBit) != 0) {
                     return;
                 }
                 if (this._DevNameList.Text == "DB") {
                     // Bytes 6 and 7 hold the block number low byte first, shown with five digits,
                     // e.g. 3 becomes "00003".
-                    key = (uint)((buffer[7] << 8) + buffer[6]);
-                    this._DBNo.Text = string.Format("{0:00000}", key);
-                    int num4 = str.LastIndexOf(".DB");
+                    dbNo = (uint)((buffer[7] << 8) + buffer[6]);
+                    this._DBNo.Text = string.Format("{0:00000}", dbNo);
+                    int mark = address.LastIndexOf(".DB");
                     // Takes everything after the last ".DB" marker and its type letter; for a
                     // string shaped like GetDeviceAddress output, such as "DB00003.DBW00010", this
                     // leaves "00010".
-                    this._AddressTxt.Text = str.Substring(num4 + 4, (str.Length - num4) - 4);
+                    this._AddressTxt.Text = address.Substring(mark + 4, (address.Length - mark) - 4);
                 }
                 else {
-                    str.LastIndexOf(this._DevNameList.Text);
+                    address.LastIndexOf(this._DevNameList.Text);
                     // Strips the leading area name and keeps the rest as the address.
-                    this._AddressTxt.Text = str.Substring(this._DevNameList.Text.Length, str.Length - this._DevNameList.Text.Length);
+                    this._AddressTxt.Text = address.Substring(this._DevNameList.Text.Length, address.Length - this._DevNameList.Text.Length);
                 }
                 this._CommentTxt.Text = this._OldTagInfo.Comment;
                 // A type the list does not offer is added so the tag can still show it, and the
@@ -251,8 +245,7 @@ namespace BradeVel.Drivers.SIE_MPID.TagData.Controls {
             if (this._TagFile.DataTypes != null) {
                 this._DataTypeList.BeginUpdate();
                 foreach (TagData.TagDataType type in this._TagFile.DataTypes) {
-                    uint type2 = type.Type;
-                    if (type2 == 0x1b) {
+                    if (type.Type == (uint)TagData.TagDataType.TypeID.STRING) {
                         this._DataTypeList.Items.Add(type.Name);
                     }
                 }
@@ -261,18 +254,18 @@ namespace BradeVel.Drivers.SIE_MPID.TagData.Controls {
         }
 
         protected override uint AddTag(TagData.TagInfo tagInfo, object addressInfo) {
-            uint num = 0;
+            uint error = 0;
             // Tells whether the text type below is registered by this add or was there already.
             int typeCount = this._TagFile.DataTypes.Count;
             // A text tag needs its length-specific type registered first; if that fails, its error
             // code is returned and the base class never adds the tag.
-            if (tagInfo.Type == 0x1b) {
-                num = this.AddStringDataType(tagInfo);
+            if (tagInfo.Type == (uint)TagData.TagDataType.TypeID.STRING) {
+                error = this.AddStringDataType(tagInfo);
             }
-            if (num != 0) {
-                return num;
+            if (error != 0) {
+                return error;
             }
-            uint num2 = base.AddTag(tagInfo, addressInfo);
+            uint result = base.AddTag(tagInfo, addressInfo);
             if (this._EditMode) {
                 SIE_MPID_TagFile file = this._TagFile as SIE_MPID_TagFile;
                 if (file != null) {
@@ -281,34 +274,34 @@ namespace BradeVel.Drivers.SIE_MPID.TagData.Controls {
                     file.RemoveTagDataTypeIncludingFollowers(this._OldTagInfo.TypeName);
                 }
             }
-            if ((num2 != 0) && (typeCount < this._TagFile.DataTypes.Count)) {
+            if ((result != 0) && (typeCount < this._TagFile.DataTypes.Count)) {
                 // If the base add failed, the text type that this add registered is removed again;
                 // a type that was there before stays.
                 ((SIE_MPID_TagFile)this._TagFile).RemoveTagDataTypeIncludingFollowers(tagInfo.TypeName);
             }
-            return num2;
+            return result;
         }
 
         private uint AddStringDataType(TagData.TagInfo tagInfo) {
             TagData.TagDataType dataType = this.CreateStringDataType();
-            uint num = 0;
+            uint error = 0;
             // Types are looked up by HashKey, so tags with the same text length share one
             // registered type instead of adding a duplicate.
-            if (!((System.Collections.ArrayList)this._TagFile.DataTypes).Contains(dataType.HashKey)) {
-                num = this._TagFile.AddTagDataType(dataType, false);
-                if (num != 0) {
-                    return num;
+            if (!this._TagFile.DataTypes.Contains(dataType.HashKey)) {
+                error = this._TagFile.AddTagDataType(dataType, false);
+                if (error != 0) {
+                    return error;
                 }
             }
             // Whether the type was just added or already existed, the tag's Type becomes the type
             // number the tag file assigned to that name.
             tagInfo.Type = this._TagFile.GetDataTypeNo(dataType.Name);
-            return num;
+            return error;
         }
 
         private TagData.TagDataType CreateStringDataType() {
             TagData.TagDataType type = this._TagFile.NewTagDataTypeHelper();
-            type.Type = 0x1b;
+            type.Type = (uint)TagData.TagDataType.TypeID.STRING;
             // Each character takes 8 and the type adds a fixed 16, e.g. a length of 20 gives 20 *
             // 8 + 16 = 176.
             type.DataSize = (uint)((this._StringLength.Value * 8M) + 16M);
@@ -325,7 +318,7 @@ namespace BradeVel.Drivers.SIE_MPID.TagData.Controls {
             // allocation is replaced by whatever the parse produces.
             byte[] buffer = new byte[this._TagFile.GetAddressInfoSize()];
             // A base type ID of 1 makes the parser expect a bit address such as "00000.0".
-            bool forBit = file.GetBaseTypeID(this._DataTypeList.Text, file.DataTypes) == 1;
+            bool forBit = file.GetBaseTypeID(this._DataTypeList.Text, file.DataTypes) == (uint)TagData.TagDataType.TypeID.BOOL;
             string tag = this.GetDeviceAddress();
             return ((file.TagStringToAddressInfo(this._TagFile.Model, tag, out buffer, forBit) == 0) ? buffer : null);
         }
@@ -333,144 +326,144 @@ namespace BradeVel.Drivers.SIE_MPID.TagData.Controls {
         private void DeviceNameInitialize(ushort model, TagData.TagDataType.TypeGroup Group) {
             this._DevNameList.Items.Clear();
             this._DevTable.Clear();
-            bool flag = ((model & 1) == 0) ? true : false;
-            bool flag2 = ((model & 2) == 2) ? true : false;
+            bool english = (model & (ushort)SIE_MPID_TagFile.ModelMask.Germany) == 0;
+            bool s7_200 = (model & (ushort)SIE_MPID_TagFile.ModelMask.S7_200) != 0;
             switch (Group) {
                 case TagData.TagDataType.TypeGroup.Binary: {
-                        if (!flag2) {
-                            if (flag) {
+                        if (!s7_200) {
+                            if (english) {
                                 this._DevNameList.Items.AddRange(new object[] { "DB", "I", "Q", "M" });
-                                this._DevTable[0] = "DB";
-                                this._DevTable[0x80] = "I";
-                                this._DevTable[0x81] = "Q";
-                                this._DevTable[130] = "M";
+                                this._DevTable[SIE_MPID_TagFile.AREA_DB] = "DB";
+                                this._DevTable[SIE_MPID_TagFile.AREA_I] = "I";
+                                this._DevTable[SIE_MPID_TagFile.AREA_Q] = "Q";
+                                this._DevTable[SIE_MPID_TagFile.AREA_M] = "M";
                                 break;
                             }
                             this._DevNameList.Items.AddRange(new object[] { "DB", "E", "A", "M" });
-                            this._DevTable[0] = "DB";
-                            this._DevTable[0x80] = "E";
-                            this._DevTable[0x81] = "A";
-                            this._DevTable[130] = "M";
+                            this._DevTable[SIE_MPID_TagFile.AREA_DB] = "DB";
+                            this._DevTable[SIE_MPID_TagFile.AREA_I] = "E";
+                            this._DevTable[SIE_MPID_TagFile.AREA_Q] = "A";
+                            this._DevTable[SIE_MPID_TagFile.AREA_M] = "M";
                             break;
                         }
-                        if (flag) {
+                        if (english) {
                             this._DevNameList.Items.AddRange(new object[] { "V", "I", "Q", "M" });
-                            this._DevTable[1] = "V";
-                            this._DevTable[0x80] = "I";
-                            this._DevTable[0x81] = "Q";
-                            this._DevTable[130] = "M";
+                            this._DevTable[SIE_MPID_TagFile.AREA_V] = "V";
+                            this._DevTable[SIE_MPID_TagFile.AREA_I] = "I";
+                            this._DevTable[SIE_MPID_TagFile.AREA_Q] = "Q";
+                            this._DevTable[SIE_MPID_TagFile.AREA_M] = "M";
                             break;
                         }
                         this._DevNameList.Items.AddRange(new object[] { "V", "E", "A", "M" });
-                        this._DevTable[1] = "V";
-                        this._DevTable[0x80] = "E";
-                        this._DevTable[0x81] = "A";
-                        this._DevTable[130] = "M";
+                        this._DevTable[SIE_MPID_TagFile.AREA_V] = "V";
+                        this._DevTable[SIE_MPID_TagFile.AREA_I] = "E";
+                        this._DevTable[SIE_MPID_TagFile.AREA_Q] = "A";
+                        this._DevTable[SIE_MPID_TagFile.AREA_M] = "M";
                         break;
                     }
                 case TagData.TagDataType.TypeGroup.Integer: {
-                        if (!flag2) {
-                            if (flag) {
+                        if (!s7_200) {
+                            if (english) {
                                 this._DevNameList.Items.AddRange(new object[] { "DB", "IB", "QB", "MB" });
-                                this._DevTable[0] = "DB";
-                                this._DevTable[0x80] = "IB";
-                                this._DevTable[0x81] = "QB";
-                                this._DevTable[130] = "MB";
+                                this._DevTable[SIE_MPID_TagFile.AREA_DB] = "DB";
+                                this._DevTable[SIE_MPID_TagFile.AREA_I] = "IB";
+                                this._DevTable[SIE_MPID_TagFile.AREA_Q] = "QB";
+                                this._DevTable[SIE_MPID_TagFile.AREA_M] = "MB";
                                 break;
                             }
                             this._DevNameList.Items.AddRange(new object[] { "DB", "EB", "AB", "MB" });
-                            this._DevTable[0] = "DB";
-                            this._DevTable[0x80] = "EB";
-                            this._DevTable[0x81] = "AB";
-                            this._DevTable[130] = "MB";
+                            this._DevTable[SIE_MPID_TagFile.AREA_DB] = "DB";
+                            this._DevTable[SIE_MPID_TagFile.AREA_I] = "EB";
+                            this._DevTable[SIE_MPID_TagFile.AREA_Q] = "AB";
+                            this._DevTable[SIE_MPID_TagFile.AREA_M] = "MB";
                             break;
                         }
-                        if (flag) {
+                        if (english) {
                             this._DevNameList.Items.AddRange(new object[] { "VB", "IB", "QB", "MB" });
-                            this._DevTable[1] = "VB";
-                            this._DevTable[0x80] = "IB";
-                            this._DevTable[0x81] = "QB";
-                            this._DevTable[130] = "MB";
+                            this._DevTable[SIE_MPID_TagFile.AREA_V] = "VB";
+                            this._DevTable[SIE_MPID_TagFile.AREA_I] = "IB";
+                            this._DevTable[SIE_MPID_TagFile.AREA_Q] = "QB";
+                            this._DevTable[SIE_MPID_TagFile.AREA_M] = "MB";
                             break;
                         }
                         this._DevNameList.Items.AddRange(new object[] { "VB", "EB", "AB", "MB" });
-                        this._DevTable[1] = "VB";
-                        this._DevTable[0x80] = "EB";
-                        this._DevTable[0x81] = "AB";
-                        this._DevTable[130] = "MB";
+                        this._DevTable[SIE_MPID_TagFile.AREA_V] = "VB";
+                        this._DevTable[SIE_MPID_TagFile.AREA_I] = "EB";
+                        this._DevTable[SIE_MPID_TagFile.AREA_Q] = "AB";
+                        this._DevTable[SIE_MPID_TagFile.AREA_M] = "MB";
                         break;
                     }
                 case TagData.TagDataType.TypeGroup.DoubleWord:
                 case TagData.TagDataType.TypeGroup.Float: {
-                        if (!flag2) {
-                            if (flag) {
+                        if (!s7_200) {
+                            if (english) {
                                 this._DevNameList.Items.AddRange(new object[] { "DB", "ID", "QD", "MD" });
-                                this._DevTable[0] = "DB";
-                                this._DevTable[0x80] = "ID";
-                                this._DevTable[0x81] = "QD";
-                                this._DevTable[130] = "MD";
+                                this._DevTable[SIE_MPID_TagFile.AREA_DB] = "DB";
+                                this._DevTable[SIE_MPID_TagFile.AREA_I] = "ID";
+                                this._DevTable[SIE_MPID_TagFile.AREA_Q] = "QD";
+                                this._DevTable[SIE_MPID_TagFile.AREA_M] = "MD";
                                 break;
                             }
                             this._DevNameList.Items.AddRange(new object[] { "DB", "ED", "AD", "MD" });
-                            this._DevTable[0] = "DB";
-                            this._DevTable[0x80] = "ED";
-                            this._DevTable[0x81] = "AD";
-                            this._DevTable[130] = "MD";
+                            this._DevTable[SIE_MPID_TagFile.AREA_DB] = "DB";
+                            this._DevTable[SIE_MPID_TagFile.AREA_I] = "ED";
+                            this._DevTable[SIE_MPID_TagFile.AREA_Q] = "AD";
+                            this._DevTable[SIE_MPID_TagFile.AREA_M] = "MD";
                             break;
                         }
-                        if (flag) {
+                        if (english) {
                             this._DevNameList.Items.AddRange(new object[] { "VD", "ID", "QD", "MD" });
-                            this._DevTable[1] = "VD";
-                            this._DevTable[0x80] = "ID";
-                            this._DevTable[0x81] = "QD";
-                            this._DevTable[130] = "MD";
+                            this._DevTable[SIE_MPID_TagFile.AREA_V] = "VD";
+                            this._DevTable[SIE_MPID_TagFile.AREA_I] = "ID";
+                            this._DevTable[SIE_MPID_TagFile.AREA_Q] = "QD";
+                            this._DevTable[SIE_MPID_TagFile.AREA_M] = "MD";
                             break;
                         }
                         this._DevNameList.Items.AddRange(new object[] { "VD", "ED", "AD", "MD" });
-                        this._DevTable[1] = "VD";
-                        this._DevTable[0x80] = "ED";
-                        this._DevTable[0x81] = "AD";
-                        this._DevTable[130] = "MD";
+                        this._DevTable[SIE_MPID_TagFile.AREA_V] = "VD";
+                        this._DevTable[SIE_MPID_TagFile.AREA_I] = "ED";
+                        this._DevTable[SIE_MPID_TagFile.AREA_Q] = "AD";
+                        this._DevTable[SIE_MPID_TagFile.AREA_M] = "MD";
                         break;
                     }
                 default: {
-                        if (!flag2) {
-                            if (flag) {
+                        if (!s7_200) {
+                            if (english) {
                                 this._DevNameList.Items.AddRange(new object[] { "DB", "IW", "QW", "MW", "T", "C" });
-                                this._DevTable[0] = "DB";
-                                this._DevTable[0x80] = "IW";
-                                this._DevTable[0x81] = "QW";
-                                this._DevTable[130] = "MW";
-                                this._DevTable[0x60] = "T";
-                                this._DevTable[0x61] = "C";
+                                this._DevTable[SIE_MPID_TagFile.AREA_DB] = "DB";
+                                this._DevTable[SIE_MPID_TagFile.AREA_I] = "IW";
+                                this._DevTable[SIE_MPID_TagFile.AREA_Q] = "QW";
+                                this._DevTable[SIE_MPID_TagFile.AREA_M] = "MW";
+                                this._DevTable[SIE_MPID_TagFile.AREA_T] = "T";
+                                this._DevTable[SIE_MPID_TagFile.AREA_C] = "C";
                                 break;
                             }
                             this._DevNameList.Items.AddRange(new object[] { "DB", "EW", "AW", "MW", "T", "Z" });
-                            this._DevTable[0] = "DB";
-                            this._DevTable[0x80] = "EW";
-                            this._DevTable[0x81] = "AW";
-                            this._DevTable[130] = "MW";
-                            this._DevTable[0x60] = "T";
-                            this._DevTable[0x61] = "Z";
+                            this._DevTable[SIE_MPID_TagFile.AREA_DB] = "DB";
+                            this._DevTable[SIE_MPID_TagFile.AREA_I] = "EW";
+                            this._DevTable[SIE_MPID_TagFile.AREA_Q] = "AW";
+                            this._DevTable[SIE_MPID_TagFile.AREA_M] = "MW";
+                            this._DevTable[SIE_MPID_TagFile.AREA_T] = "T";
+                            this._DevTable[SIE_MPID_TagFile.AREA_C] = "Z";
                             break;
                         }
-                        if (flag) {
+                        if (english) {
                             this._DevNameList.Items.AddRange(new object[] { "VW", "IW", "QW", "MW", "T", "C" });
-                            this._DevTable[1] = "VW";
-                            this._DevTable[0x80] = "IW";
-                            this._DevTable[0x81] = "QW";
-                            this._DevTable[130] = "MW";
-                            this._DevTable[0x60] = "T";
-                            this._DevTable[0x61] = "C";
+                            this._DevTable[SIE_MPID_TagFile.AREA_V] = "VW";
+                            this._DevTable[SIE_MPID_TagFile.AREA_I] = "IW";
+                            this._DevTable[SIE_MPID_TagFile.AREA_Q] = "QW";
+                            this._DevTable[SIE_MPID_TagFile.AREA_M] = "MW";
+                            this._DevTable[SIE_MPID_TagFile.AREA_T] = "T";
+                            this._DevTable[SIE_MPID_TagFile.AREA_C] = "C";
                             break;
                         }
                         this._DevNameList.Items.AddRange(new object[] { "VW", "EW", "AW", "MW", "T", "Z" });
-                        this._DevTable[1] = "VW";
-                        this._DevTable[0x80] = "EW";
-                        this._DevTable[0x81] = "AW";
-                        this._DevTable[130] = "MW";
-                        this._DevTable[0x60] = "T";
-                        this._DevTable[0x61] = "Z";
+                        this._DevTable[SIE_MPID_TagFile.AREA_V] = "VW";
+                        this._DevTable[SIE_MPID_TagFile.AREA_I] = "EW";
+                        this._DevTable[SIE_MPID_TagFile.AREA_Q] = "AW";
+                        this._DevTable[SIE_MPID_TagFile.AREA_M] = "MW";
+                        this._DevTable[SIE_MPID_TagFile.AREA_T] = "T";
+                        this._DevTable[SIE_MPID_TagFile.AREA_C] = "Z";
                         break;
                     }
             }
@@ -515,10 +508,9 @@ namespace BradeVel.Drivers.SIE_MPID.TagData.Controls {
         }
 
         private void DevNameListSelectedIndexChanged(object sender, EventArgs e) {
-            string text = this._DevNameList.Text;
             // The block number applies only to the DB area; it defaults to "00001" when empty and
             // is cleared otherwise, so GetDeviceAddress adds nothing for other areas.
-            this._DBNo.Enabled = text == "DB" ? true : false;
+            this._DBNo.Enabled = this._DevNameList.Text == "DB";
             if (this._DBNo.Enabled) {
                 if (this._DBNo.Text.Length == 0) {
                     this._DBNo.Text = string.Format("{0:00000}", 1);
@@ -537,13 +529,13 @@ namespace BradeVel.Drivers.SIE_MPID.TagData.Controls {
         private void DataTypeListSelectedIndexChanged(object sender, EventArgs e) {
             // The text length is editable only while the generic text type is selected; changing
             // the type also rebuilds the area list and resets the address.
-            this._StringLength.Enabled = this._DataTypeList.Text.ToUpper() == TagData.TagDataType.GetTypeName(TagData.TagDataType.TypeID.STRING) ? true : false;
+            this._StringLength.Enabled = this._DataTypeList.Text.ToUpper() == TagData.TagDataType.GetTypeName(TagData.TagDataType.TypeID.STRING);
             TagData.TagDataType.TypeGroup dataTypeGroup = this.GetGroupType(this._DataTypeList.Text.ToUpper());
             this.DeviceNameInitialize(this._TagFile.Model, dataTypeGroup);
             SIE_MPID_TagFile file = this._TagFile as SIE_MPID_TagFile;
             bool isBit = false;
             if (file != null) {
-                isBit = file.GetBaseTypeID(this._DataTypeList.Text, file.DataTypes) == 1;
+                isBit = file.GetBaseTypeID(this._DataTypeList.Text, file.DataTypes) == (uint)TagData.TagDataType.TypeID.BOOL;
             }
             this.AddressInitialize(isBit);
         }
@@ -551,32 +543,32 @@ namespace BradeVel.Drivers.SIE_MPID.TagData.Controls {
         private TagData.TagDataType.TypeGroup GetGroupType(string dataTypeName) {
             // Integer is the fallback when the tag file is not this driver's type or the base type
             // is not a library base type.
-            TagData.TagDataType.TypeGroup integer = TagData.TagDataType.TypeGroup.Integer;
+            TagData.TagDataType.TypeGroup group = TagData.TagDataType.TypeGroup.Integer;
             SIE_MPID_TagFile file = this._TagFile as SIE_MPID_TagFile;
             if (file != null) {
-                uint num = file.GetBaseTypeID(dataTypeName, file.DataTypes);
-                switch (num) {
+                uint baseTypeID = file.GetBaseTypeID(dataTypeName, file.DataTypes);
+                switch (baseTypeID) {
                     // Two base type IDs are grouped by hand, one as Word and two as Integer, so
                     // text types use byte addressing; every other base type uses the library's own
                     // group.
-                    case 0x12: {
-                            integer = TagData.TagDataType.TypeGroup.Word;
+                    case (uint)TagData.TagDataType.TypeID.TIMER: {
+                            group = TagData.TagDataType.TypeGroup.Word;
                             break;
                         }
-                    case 20:
-                    case 0x1b: {
-                            integer = TagData.TagDataType.TypeGroup.Integer;
+                    case (uint)TagData.TagDataType.TypeID.CHAR:
+                    case (uint)TagData.TagDataType.TypeID.STRING: {
+                            group = TagData.TagDataType.TypeGroup.Integer;
                             break;
                         }
                     default: {
-                            if (this._TagFile.IsBaseDataType(num)) {
-                                integer = TagData.TagDataType.GetDataTypeGroup((TagData.TagDataType.TypeID)((int)num));
+                            if (this._TagFile.IsBaseDataType(baseTypeID)) {
+                                group = TagData.TagDataType.GetDataTypeGroup((TagData.TagDataType.TypeID)baseTypeID);
                             }
                             break;
                         }
                 }
             }
-            return integer;
+            return group;
         }
 
         private void StringLengthEnter(object sender, EventArgs e) {
