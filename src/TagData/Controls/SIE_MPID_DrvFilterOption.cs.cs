@@ -57,7 +57,8 @@ namespace BradeVel.Drivers.SIE_MPID.TagData.Controls {
             uint type = Info.Type;
             // Only text types and the two struct codes are grouped; any other type returns -1 and
             // is left out.
-            if ((type == 0x1b) || ((0x25 <= type) && (type <= 0x26))) {
+            if ((type == (uint)TagData.TagDataType.TypeID.STRING)
+                || (((uint)TagData.TagDataType.TypeID.STRUCT <= type) && (type <= (uint)TagData.TagDataType.TypeID.ARRAY))) {
                 key = Info.GetTypeName();
             }
             else {
@@ -74,8 +75,7 @@ namespace BradeVel.Drivers.SIE_MPID.TagData.Controls {
                 sortUserDataTypes.Add(key, list);
             }
             // The struct or array prefix is stripped, so the group lists the plain type name.
-            string str2 = SIE_MPID_TagDataType.RemoveStructArrayPrefix(Info.Name);
-            list.Add(str2);
+            list.Add(SIE_MPID_TagDataType.RemoveStructArrayPrefix(Info.Name));
             return 0;
         }
     }
