@@ -720,7 +720,7 @@ namespace BradeVel.Drivers.SIE_MPID.TagData
 			// If the data-type list is a TagDataList, lookup goes through its name indexer;
 			// otherwise the first type whose Name matches is returned, or null if none does.
 			if (TypeList is TagDataList) {
-				return (TagDataType)( (TagDataList)TypeList )[DataTypeName];
+				return ( (TagDataList)TypeList )[DataTypeName];
 			}
 
 			foreach (TagDataType Type in (ArrayList)TypeList) {	

@@ -26,7 +26,7 @@ namespace BradeVel.Drivers.SIE_MPID.TagData
 		/// <summary>
 		/// タグファイルを新規作成可能かを返すフラグ
 		/// </summary>
-		private bool			m_SuffcientRoomForNewFile;
+		private bool			m_SufficientRoomForNewFile;
 
 		/// <summary>
 		/// 現在のデータサイズに合わせてタグファイルを新規作成可能かを返すプロパティ
@@ -35,7 +35,7 @@ namespace BradeVel.Drivers.SIE_MPID.TagData
 		{
 			// Stays false until UpdateMaxSize has run at least once, since the field starts at its
 			// default.
-			get{ return m_SuffcientRoomForNewFile; }
+			get{ return m_SufficientRoomForNewFile; }
 		}
 
 		/// <summary>
@@ -52,7 +52,7 @@ namespace BradeVel.Drivers.SIE_MPID.TagData
 		{
 			// Bit 0 is left out of the model mask; it is the bit filled from the device type when
 			// a tag file is initialised.
-			_ModelMasking			= (ushort)0xFFFE;
+			_ModelMasking			= 0xFFFE;
 		}
 
 		/// <summary>
@@ -79,7 +79,7 @@ namespace BradeVel.Drivers.SIE_MPID.TagData
 			base.UpdateMaxSize();
 
 			// 新規ファイル分の空きサイズ（168）が足りない時にのみフラグを落とす
-			m_SuffcientRoomForNewFile = (Size <= MaxSize && (MaxSize - Size) >= (uint)168) ? true:false;
+			m_SufficientRoomForNewFile = Size <= MaxSize && (MaxSize - Size) >= TagFile.HEADER_SIZE;
 		}
 
 	}
