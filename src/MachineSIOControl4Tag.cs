@@ -11,6 +11,7 @@ using System.Windows.Forms;
 using System.Reflection;
 using System.Resources;
 using BradeVel.BaseClasses.EditDriver;
+using BradeVel.Drivers.SIE_MPID.TagData;
 
 namespace BradeVel.Drivers.SIE_MPID
 {
@@ -612,7 +613,7 @@ namespace BradeVel.Drivers.SIE_MPID
         {
             // English gives 0 and German gives 1. S7-200 then adds bit 1, so German with S7-200
             // yields 3. With nothing selected in the list, only the language bit is returned.
-            ushort model = (ushort)(_DevNameGrm.Checked ? 1 : 0);
+            ushort model = (ushort)(_DevNameGrm.Checked ? SIE_MPID_TagFile.ModelMask.Germany : 0);
             S7Series type = _PLCTypeList.SelectedItem as S7Series;
             if (type == null)
             {
@@ -623,7 +624,7 @@ namespace BradeVel.Drivers.SIE_MPID
             {
                 if (series == S7Series.PLC_SERIES.S7_200)
                 {
-                    model |= 0x02;
+                    model |= (ushort)SIE_MPID_TagFile.ModelMask.S7_200;
                 }
             }
             return model;
@@ -633,7 +634,7 @@ namespace BradeVel.Drivers.SIE_MPID
         {
             // Only bits 0 and 1 are read, so 19 (0x13) selects S7-200 and German. The slot bits
             // are ignored.
-            if ((model & 0x02) != 0)
+            if ((model & (ushort)SIE_MPID_TagFile.ModelMask.S7_200) != 0)
             {
                 _PLCTypeList.Text = (new S7Series(S7Series.PLC_SERIES.S7_200)).ToString();
             }
@@ -641,7 +642,7 @@ namespace BradeVel.Drivers.SIE_MPID
             {
                 _PLCTypeList.Text = (new S7Series(S7Series.PLC_SERIES.S7_300_400)).ToString();
             }
-            if ((model & 0x01) != 0)
+            if ((model & (ushort)SIE_MPID_TagFile.ModelMask.Germany) != 0)
             {
                 _DevNameGrm.Checked = true;
                 _DevNameEng.Checked = false;
@@ -734,9 +735,9 @@ namespace BradeVel.Drivers.SIE_MPID
             if (_SelectTagControl.UseTagData)
             {
                 ushort selModel = _SelectTagControl.GetSelectedTagModel();
-                ushort plcTypel = GetPlcTypeLangModel();
+                ushort plcTypeModel = GetPlcTypeLangModel();
 
-                return IsSamePLCType(selModel, plcTypel);
+                return IsSamePLCType(selModel, plcTypeModel);
 
             }
             else

@@ -210,7 +210,7 @@ namespace BradeVel.Drivers.SIE_MPID
 			ushort	plc_type	= _GetPlcTypeLangModel();
 			// Only bit 0 is ORed in and the other model bits are kept; a device type of 0x0003
 			// sets bit 0 of the model, while 0x0002 leaves it as it was.
-			File.Model			|= (ushort)(plc_type & 0x0001);
+			File.Model			|= (ushort)(plc_type & (ushort)SIE_MPID_TagFile.ModelMask.Germany);
 		}
 
 		//------------------------------------------------------------
