@@ -194,9 +194,9 @@ namespace BradeVel.Drivers.SIE_MPID.TagData.Form
 			if ( null == ProgList || 0==ProgList.Length ) return;
 
 			this._lvwProgramList.Items.Clear();
-			foreach( string ProegName in ProgList )
+			foreach( string ProgName in ProgList )
 			{
-				this._lvwProgramList.Items.Add( ProegName );
+				this._lvwProgramList.Items.Add( ProgName );
 			}
 			// Preselects the first name so that pressing OK at once returns it.
 			this._lvwProgramList.Items[0].Selected = true;
