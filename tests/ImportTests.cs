@@ -1,5 +1,5 @@
 /*
- * Import of tags from a STEP7 project (issue 5): from the tag file dialog up to the licence check,
+ * Import of tags from a STEP7 project: from the tag file dialog up to the licence check,
  * the analysis behind it (opened through AGL_APIs, analysed by S7Program) and its merge into a tag
  * file, the program choice, and the address rules that the analysis rests on. The projects are
  * stand-in files in data/ (format: stubs/AGLink40/AGLink40.c).
